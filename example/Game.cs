@@ -97,12 +97,13 @@ public class Game
 			gameObject.SendMessage("Update");
 		Rigidbody body = Player.GetComponent<Rigidbody>();
 		Player.transform.position += body.velocity * 0.02f;
+		AudioSource footsteps = Player.GetComponent<AudioSource>();
 
 		return string.Format(CultureInfo.InvariantCulture,
 			"frame {0}: position {1} velocity {2} footsteps {3} clip {4} river {5} alpha text {6:F3} texture {7:F3} barriers {8} self-destruct {9} depth {10}",
 			++frame, Player.transform.position, body.velocity,
-			Player.GetComponent<AudioSource>().isPlaying ? "on" : "off",
-			Player.GetComponent<AudioSource>().clip ? Player.GetComponent<AudioSource>().clip.name : "none",
+			footsteps.isPlaying ? "on" : "off",
+			footsteps.clip ? footsteps.clip.name : "none",
 			GameObject.Find("GUI").GetComponent<GUITexture>().enabled ? "on" : "off",
 			GameObject.Find("GUIText").GetComponent<GUIText>().color.a,
 			GameObject.Find("GUITexture").GetComponent<GUITexture>().color.a,
