@@ -123,7 +123,7 @@ public class MovementController : MonoBehaviour
             {
                 // In the air, direction is added as a force each frame rather than setting
                 // velocity.
-                rigidbody.AddForce(new Vector3(projectionVector.x * MoveSpeed, rigidbody.velocity.y, projectionVector.z * MoveSpeed));
+                rigidbody.AddForce(new Vector3(projectionVector.x * MoveSpeed, 0f, projectionVector.z * MoveSpeed));
             }
         }
         // jump checks

@@ -55,9 +55,9 @@ public class RuleTests : GameTests
 	public void InTheAirWalkingIsAForce()
 	{
 		Frames(2, "Slope");
-		Body.velocity = new Vector3(0f, 0f, 0f);
+		Body.velocity = new Vector3(0f, -1f, 0f);
 		game.Frame("Slope W");
-		AssertNear(new Vector3(0f, 0f, 0.08f), Body.velocity);
+		AssertNear(new Vector3(0f, -1f, 0.08f), Body.velocity);
 	}
 
 	[Fact]
