@@ -12,7 +12,7 @@ public class MovementController : MonoBehaviour
     private float JumpSpeed = 5f;
     private float DegreesToRadians;
 
-	private float pi = 3.1415927F;
+	private float pi = Mathf.PI;
 
     private Vector3 movementVector = new Vector3(0f, 0f, 0f);
     private Vector3 projectionVector = new Vector3(0f, 0f, 0f);
