@@ -161,8 +161,8 @@ public class MovementController : MonoBehaviour
             // ground.
             foreach (ContactPoint contact in collisioninfo.contacts)
             {
-                float fSurfaceNormal = CalculateNormal(contact.normal);
-                if (IsWalkable(fSurfaceNormal) == true)
+                float fSurfaceAngle = CalculateSurfaceAngle(contact.normal);
+                if (IsWalkable(fSurfaceAngle) == true)
                 {
                     SetGroundState(true, contact.otherCollider.transform);
                 }
@@ -268,12 +268,12 @@ public class MovementController : MonoBehaviour
     /// <summary>
     /// Strictly below 60 degrees from vertical counts as walkable; exactly 60 does not.
     /// </summary>
-    bool IsWalkable(float fSurfaceNormal_)
+    bool IsWalkable(float fSurfaceAngle_)
     {
-        return (fSurfaceNormal_ < fWalkableAngle);
+        return (fSurfaceAngle_ < fWalkableAngle);
     }
 
-    float CalculateNormal(Vector3 v3SurfaceNormal_)
+    float CalculateSurfaceAngle(Vector3 v3SurfaceNormal_)
     {
         // Returns degrees between 0 and 180; flat ground gives 0.
         return Vector3.Angle(Vector3.up, v3SurfaceNormal_);
