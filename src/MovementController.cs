@@ -92,25 +92,25 @@ public class MovementController : MonoBehaviour
         {
             movementKeyDown = true;
             projectionVector += new Vector3(Mathf.Sin(transform.rotation.eulerAngles.y * DegreesToRadians - pi / 2), 0f,
-                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians - pi / 2)) * -Input.GetAxis("HorizontalLeft"); ;
+                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians - pi / 2)) * -Input.GetAxis("HorizontalLeft");
         }
         else if (Input.GetAxis("HorizontalLeft") < -0.2)
         {
             movementKeyDown = true;
             projectionVector -= new Vector3(Mathf.Sin(transform.rotation.eulerAngles.y * DegreesToRadians + pi / 2), 0f,
-                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians + pi / 2)) * -Input.GetAxis("HorizontalLeft"); ;
+                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians + pi / 2)) * -Input.GetAxis("HorizontalLeft");
         }
 		if (Input.GetAxis("VerticalLeft") > 0.2)
         {
             movementKeyDown = true;
             projectionVector -= new Vector3(Mathf.Sin(transform.rotation.eulerAngles.y * DegreesToRadians), 0f,
-                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians)) * -Input.GetAxis("VerticalLeft"); ;
+                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians)) * -Input.GetAxis("VerticalLeft");
         }
         else if (Input.GetAxis("VerticalLeft") < -0.2)
         {
             movementKeyDown = true;
             projectionVector -= new Vector3(Mathf.Sin(transform.rotation.eulerAngles.y * DegreesToRadians), 0f,
-                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians)) * -Input.GetAxis("VerticalLeft"); ;
+                Mathf.Cos(transform.rotation.eulerAngles.y * DegreesToRadians)) * -Input.GetAxis("VerticalLeft");
         }
         // set movevector
         if (rigidbody.velocity.magnitude < MoveSpeed)
@@ -219,7 +219,6 @@ public class MovementController : MonoBehaviour
             // Enabled every frame inside the river; exiting the trigger hides it again.
             gui.GetComponent<GUITexture>().enabled = true;
         }
-        return;
     }
 
     void OnTriggerExit(Collider colliderinfo)
@@ -228,11 +227,6 @@ public class MovementController : MonoBehaviour
         {
             gui.GetComponent<GUITexture>().enabled = false;
         }
-        if (onGround == false)
-        {
-            return;
-        }
-
     }
 
     /// <summary>
